@@ -1,0 +1,32 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using JALInterfaces;
+
+namespace DrawablePlugIns
+{
+    [Serializable]
+    public class Triangle : AbstractDrawableShape
+    {
+        public override void DrawYourself(Graphics g)
+        {
+            // The pen is never disposed here.
+            Pen pen = new Pen(this.Color, this.BrushWidth);
+            Point pointA, pointB, pointC;
+            Point[] pts;
+
+            Point p = this.Position;
+            // Apex sits at the top edge, horizontally centred; Size / 2 is integer division, so
+            // Size 7 puts it at X+3.
+            pointA = new Point(p.X + this.Size / 2, p.Y);
+            p = this.Position;
+            pointB = new Point(p.X, p.Y + this.Size);
+            p = this.Position;
+            // Vertices span a Size-by-Size box whose top-left corner is Position.
+            pointC = new Point(p.X + this.Size, p.Y + this.Size);
+            Point[] pts2 = {pointA, pointB, pointC };
+            pts = pts2;
+            g.DrawPolygon(pen, pts);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Drawing;
+using EVRETOInterfaces;
+
+namespace TestDrawFactory {
+	/// <summary>
+	/// Circle of diameter Size inside the square whose top-left corner is Position.
+	/// </summary>
+	[Serializable()]internal class Circle : AbstractDrawableShape {
+		public override void DrawYourself(Graphics g) {
+				Pen p = new Pen(Color,BrushWidth);
+				g.DrawEllipse(p,Position.X,Position.Y,Size,Size);
+		}
+	}
+}
