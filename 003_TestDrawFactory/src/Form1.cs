@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using JALInterfaces;
 using System.IO;
+using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace TestDrawFactory
@@ -75,7 +76,19 @@ namespace TestDrawFactory
 
 		public Form1()
 		{
+			BRUSH_WIDTH_THIN = 1;
+			BRUSH_WIDTH_MEDIUM = 3;
+			BRUSH_WIDTH_THICK = 6;
+			SIZE_SMALL = 10;
+			SIZE_MEDIUM = 25;
+			SIZE_LARGE = 50;
 			InitializeComponent();
+			serializationVersion = new Version(MAJOR_VERSION, MINOR_VERSION, BUILD, UPDATE_VERSION, SERIALIZATION_NAME);
+			typeFactory = new SerializableDrawableFactory();
+			drawHistory = new ArrayList();
+			color = Color.Black;
+			size = SIZE_MEDIUM;
+			brushWidth = BRUSH_WIDTH_THIN;
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
@@ -341,7 +354,9 @@ namespace TestDrawFactory
 			this.Menu = this.mainMenu1;
 			this.Name = "Form1";
 			this.Text = "Draw";
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.Form1_Closing);
 			this.Load += new System.EventHandler(this.Form1_Load);
+			this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.Form1_MouseUp);
 
 		}
 		#endregion
@@ -354,6 +369,20 @@ namespace TestDrawFactory
 
 		private void Form1_Load(object sender, System.EventArgs e)
 		{
+			typeFactory.Add(typeof(Circle));
+			typeFactory.Add(typeof(Square));
+			string plugInFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PlugIns");
+			if (Directory.Exists(plugInFolder))
+			{
+				foreach (string file in Directory.GetFiles(plugInFolder, "*.dll"))
+				{
+					foreach (Type t in Assembly.LoadFrom(file).GetTypes()) typeFactory.Add(t);
+				}
+			}
+			foreach (string key in typeFactory.Keys())
+			{
+				menuItemShape.MenuItems.Add(key, new System.EventHandler(this.shape_Click));
+			}
 		}
 
 		private void Form1_Closing(object sender, System.ComponentModel.CancelEventArgs e)
@@ -481,8 +510,13 @@ namespace TestDrawFactory
 
 		private void menuItemPrintPreview_Click(object sender, System.EventArgs e)
 		{
+			// Under Mono the preview prints through a status-dialog controller left by Print, and
+			// leaves its own preview controller behind; both are undone here.
+			System.Drawing.Printing.PrintController printController = printDocument1.PrintController;
+			printDocument1.PrintController = null;
 			printPreviewDialog1.Document = printDocument1;
 			printPreviewDialog1.ShowDialog();
+			printDocument1.PrintController = printController;
 		}
 
 		private void menuItemPageSetup_Click(object sender, System.EventArgs e)

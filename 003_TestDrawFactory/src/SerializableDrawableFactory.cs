@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using EVRETOInterfaces;
+using JALInterfaces;
 
 namespace TestDrawFactory {
 /// <summary>
