@@ -85,6 +85,7 @@ namespace Tests
                 other.Show();
                 Assert.True((bool)Private.Call(other, "Deserialize", path));
                 ArrayList opened = Private.Get<ArrayList>(other, "drawHistory");
+                Assert.Equal(2, opened.Count);
                 Assert.Equal(Drawing.Cast<IDrawableShape>().Select(s => s.GetType().Name + s.Position + s.Color + s.Size + s.BrushWidth),
                     opened.Cast<IDrawableShape>().Select(s => s.GetType().Name + s.Position + s.Color + s.Size + s.BrushWidth));
             }
@@ -105,6 +106,7 @@ namespace Tests
         {
             Click("Square", "Black", "Small", "Thin", 10, 20);
             Save();
+            Assert.Single(Drawing);
             Menu("menuItemClear").PerformClick();
 
             Assert.Empty(Drawing);
