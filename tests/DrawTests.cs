@@ -86,8 +86,8 @@ namespace Tests
                 Assert.True((bool)Private.Call(other, "Deserialize", path));
                 ArrayList opened = Private.Get<ArrayList>(other, "drawHistory");
                 Assert.Equal(2, opened.Count);
-                Assert.Equal(Drawing.Cast<IDrawableShape>().Select(s => s.GetType().Name + s.Position + s.Color + s.Size + s.BrushWidth),
-                    opened.Cast<IDrawableShape>().Select(s => s.GetType().Name + s.Position + s.Color + s.Size + s.BrushWidth));
+                Func<IDrawableShape, string> describe = s => s.GetType().Name + s.Position + s.Color + s.Size + s.BrushWidth;
+                Assert.Equal(Drawing.Cast<IDrawableShape>().Select(describe), opened.Cast<IDrawableShape>().Select(describe));
             }
         }
 
