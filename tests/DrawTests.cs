@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using JALInterfaces;
 using TestDrawFactory;
@@ -97,6 +98,15 @@ namespace Tests
             Click("Square", "Black", "Small", "Thin", 10, 20);
             File.WriteAllText(path, "not a drawing");
 
+            Assert.False((bool)Private.Call(form, "Deserialize", path));
+
+            // Right version, but a shape Draw does not serve: the read stops at its type.
+            using (Stream file = File.Create(path))
+            {
+                BinaryFormatter formatter = new BinaryFormatter();
+                formatter.Serialize(file, new TestDrawFactory.Version(0, 1, 1, 0, "DrawSerialization"));
+                formatter.Serialize(file, new ArrayList { new Circle() });
+            }
             Assert.False((bool)Private.Call(form, "Deserialize", path));
             Assert.Single(Drawing);
         }

@@ -10,7 +10,6 @@ namespace DrawablePlugIns
     {
         public override void DrawYourself(Graphics g)
         {
-            // The pen is never disposed here.
             Pen pen = new Pen(this.Color, this.BrushWidth);
             Point pointA, pointB, pointC;
             Point[] pts;
@@ -27,6 +26,7 @@ namespace DrawablePlugIns
             Point[] pts2 = {pointA, pointB, pointC };
             pts = pts2;
             g.DrawPolygon(pen, pts);
+            pen.Dispose();
         }
     }
 }

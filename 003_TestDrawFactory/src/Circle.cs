@@ -10,6 +10,7 @@ namespace TestDrawFactory {
 		public override void DrawYourself(Graphics g) {
 				Pen p = new Pen(Color,BrushWidth);
 				g.DrawEllipse(p,Position.X,Position.Y,Size,Size);
+				p.Dispose();
 		}
 	}
 }

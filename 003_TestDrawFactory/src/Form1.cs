@@ -402,6 +402,9 @@ namespace TestDrawFactory
 				Font font = new Font("Arial", 10);
 				SolidBrush brush  = new SolidBrush(Color.Red);
 				graphics.DrawString("Invalid Mouse Coordinates.", font, brush, 10, 10, StringFormat.GenericDefault);
+				font.Dispose();
+				brush.Dispose();
+				graphics.Dispose();
 				return;
 			}
 
@@ -417,6 +420,7 @@ namespace TestDrawFactory
 				drawHistory.Add(iDraw);
 				isDirtyDocument = true;
 			}
+			graphics.Dispose();
 		}
 
 		private void menuItemExit_Click(object sender, System.EventArgs e)
@@ -634,6 +638,7 @@ namespace TestDrawFactory
 			try
 			{
 				BinaryFormatter binaryFormatter = new BinaryFormatter();
+				binaryFormatter.Binder = new DrawingBinder(serializationVersion.GetType(), typeFactory);
 				object anObject = binaryFormatter.Deserialize(myStream);
 				
 				if (!(anObject is Version))

@@ -11,6 +11,7 @@ namespace TestDrawFactory {
 		public override void DrawYourself(Graphics g) {
 				Pen p = new Pen(Color,BrushWidth);
 				g.DrawRectangle(p,Position.X,Position.Y,Size,Size);
+				p.Dispose();
 		}
 	}
 }
