@@ -17,7 +17,7 @@ namespace TestDrawFactory {
 			types.Add(typeof(ArrayList));
 			types.Add(typeof(Point));
 			types.Add(typeof(Color));
-			foreach(string key in factory.Keys()) types.Add(factory.GetInstance(key).GetType());
+			types.AddRange(factory.Types());
 		}
 
 		public override Type BindToType(string assemblyName, string typeName) {

@@ -28,6 +28,8 @@ namespace TestDrawFactory {
 
 		public ICollection Keys() { return hash.Keys;	}
 
+		public ICollection Types() { return hash.Values;	}
+
 		/// <summary>
 		/// Returns null for a null or unknown key; otherwise a new instance on every call, so the
 		/// type needs a public parameterless constructor or CreateInstance throws.
