@@ -18,13 +18,10 @@ namespace DrawablePlugIns
             // Apex sits at the top edge, horizontally centred; Size / 2 is integer division, so
             // Size 7 puts it at X+3.
             pointA = new Point(p.X + this.Size / 2, p.Y);
-            p = this.Position;
             pointB = new Point(p.X, p.Y + this.Size);
-            p = this.Position;
             // Vertices span a Size-by-Size box whose top-left corner is Position.
             pointC = new Point(p.X + this.Size, p.Y + this.Size);
-            Point[] pts2 = {pointA, pointB, pointC };
-            pts = pts2;
+            pts = new Point[] { pointA, pointB, pointC };
             g.DrawPolygon(pen, pts);
             pen.Dispose();
         }
