@@ -17,10 +17,10 @@ namespace M_C_V
         private TextBox textBoxMessage;
         private Mortgage.Calculation lastCalculation;
         /// <summary>
-        /// Target -1 and all-zero values make this fail IsValid, so Refresh clears the controls
+        /// Target INVALID and all-zero values make this fail IsValid, so Refresh clears the controls
         /// until a real calculation arrives.
         /// </summary>
-        private readonly Mortgage.Calculation defaultCalculation = new Mortgage.Calculation(0, 0, 0, 0, -1, "");
+        private readonly Mortgage.Calculation defaultCalculation = new Mortgage.Calculation(0, 0, 0, 0, Mortgage.INVALID, "");
 
         public FormDerivedView(TextBox textBoxPrincipal, TextBox textBoxInterest, TextBox textBoxMonths, TextBox textBoxPayment, TextBox textBoxMessage)
         {
@@ -43,7 +43,7 @@ namespace M_C_V
             double principal = 0, interest = 0, payment = 0;
             int months = 0;
             bool inputErr = false;
-            int index = -1;
+            int index = Mortgage.INVALID;
             Mortgage.Parameters parameters = new Mortgage.Parameters(principal, interest, months, payment, index);
             // Returned unchanged on every failure path, so callers only see IsSuccess false with
             // Target INVALID.
@@ -59,7 +59,7 @@ namespace M_C_V
                 // overwrites the box with an error text.
                 if (principal < 0)
                     throw new Exception();
-                checkInput[0] = principal;
+                checkInput[Mortgage.PRINCIPAL] = principal;
             }
             catch
             {
@@ -72,7 +72,7 @@ namespace M_C_V
                 // Interest is a percentage and must lie in 0..100 inclusive.
                 if (interest < 0 || interest > 100)
                     throw new Exception();
-                checkInput[1] = interest;
+                checkInput[Mortgage.INTEREST] = interest;
             }
             catch
             {
@@ -84,7 +84,7 @@ namespace M_C_V
                 months = Int32.Parse(this.textBoxMonths.Text);
                 if (months < 0)
                     throw new Exception();
-                checkInput[2] = months;
+                checkInput[Mortgage.MONTHS] = months;
             }
             catch
             {
@@ -96,7 +96,7 @@ namespace M_C_V
                 payment = Double.Parse(this.textBoxPayment.Text);
                 if (payment < 0)
                     throw new Exception();
-                checkInput[3] = payment;
+                checkInput[Mortgage.PAYMENT] = payment;
             }
             catch
             {
@@ -138,8 +138,8 @@ namespace M_C_V
             {
                 // A single zero makes index a valid target, so Parameters keeps it instead of
                 // INVALID.
-                Mortgage.Parameters tempParameters = new Mortgage.Parameters(principal, interest, months, payment, index);
-                return new Mortgage.ParametersBoolStruct(true, "", "FormView", tempParameters);
+                parameters = new Mortgage.Parameters(principal, interest, months, payment, index);
+                return new Mortgage.ParametersBoolStruct(true, "", "FormView", parameters);
             }
         }
 
@@ -179,7 +179,7 @@ namespace M_C_V
             this.textBoxPrincipal.Focus();
         }
 
-        private void RefreshView(Mortgage.Calculation mortgage)
+        private void RefreshView(Mortgage.Calculation calculation)
         {
             // A disabled view shows DisableMessage and blanks the controls rather than stale
             // values.
@@ -189,21 +189,21 @@ namespace M_C_V
                 ClearControls();
                 return;
             }
-            if (mortgage.IsValid())
+            if (calculation.IsValid())
             {
                 // Only valid calculations are remembered, so Refresh redraws the last good result.
-                lastCalculation = mortgage;
-                this.textBoxPrincipal.Text = mortgage.Principal.ToString();
-                this.textBoxInterest.Text = mortgage.Interest.ToString();
-                this.textBoxMonths.Text = mortgage.Months.ToString();
-                this.textBoxPayment.Text = mortgage.Payment.ToString();
-                this.textBoxMessage.Text = mortgage.Message.ToString();
+                lastCalculation = calculation;
+                this.textBoxPrincipal.Text = calculation.Principal.ToString();
+                this.textBoxInterest.Text = calculation.Interest.ToString();
+                this.textBoxMonths.Text = calculation.Months.ToString();
+                this.textBoxPayment.Text = calculation.Payment.ToString();
+                this.textBoxMessage.Text = calculation.Message.ToString();
 
             }
             else
             {
                 // An invalid calculation still shows its message, then the inputs are reset.
-                this.textBoxMessage.Text = mortgage.Message.ToString();
+                this.textBoxMessage.Text = calculation.Message.ToString();
                 ClearControls();
             }
         }
@@ -212,8 +212,7 @@ namespace M_C_V
         {
             if (Enabled)
             {
-                Mortgage.Calculation calc = e.calculation;
-                RefreshView(calc);
+                RefreshView(e.calculation);
             }
             else
             {

@@ -51,10 +51,10 @@ namespace M_C_V
                 arrayDb = new double[4];
                 this.target = target;
                 this.message = message;
-                arrayDb[0] = principal;
-                arrayDb[1] = interest;
-                arrayDb[2] = months;
-                arrayDb[3] = payment;
+                arrayDb[PRINCIPAL] = principal;
+                arrayDb[INTEREST] = interest;
+                arrayDb[MONTHS] = months;
+                arrayDb[PAYMENT] = payment;
             }
             /// <summary>
             /// Valid only when the four values do not sum to zero and target is 0..3. An all-zero
@@ -62,7 +62,7 @@ namespace M_C_V
             /// </summary>
             public bool IsValid()
             {
-                double sum = this.arrayDb[0] + this.arrayDb[1] + this.arrayDb[2] + this.arrayDb[3];
+                double sum = this.arrayDb[PRINCIPAL] + this.arrayDb[INTEREST] + this.arrayDb[MONTHS] + this.arrayDb[PAYMENT];
                 if (sum == 0)
                     return false;
                 return (target >= PRINCIPAL && target <= PAYMENT);
