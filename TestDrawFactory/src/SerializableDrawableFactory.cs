@@ -17,7 +17,7 @@ namespace TestDrawFactory {
 			// first type registered under a simple name wins, so a later type with the same Name
 			// from another namespace is rejected.
 			if(t != null && ! hash.Contains(t.Name)  && typeof(IDrawableShape).IsAssignableFrom(t) 
-			    && ((int)t.Attributes & (int)System.Reflection.TypeAttributes.Serializable) != 0) { 
+			    && (t.Attributes & System.Reflection.TypeAttributes.Serializable) != 0) { 
 				hash.Add(t.Name, t); 
 				return true;
 			}
